@@ -1,0 +1,124 @@
+using System;
+using System.Data;
+using GeneXus.Application;
+using GeneXus.Procedure;
+using GeneXus.Data.NTier;
+namespace GeneXus.Programs {
+   public class prcgetparm : GXProcedure
+   {
+      public prcgetparm( IGxContext context )
+      {
+         this.context = context;
+         IsMain = false;
+      }
+
+      public void execute( string aP0_ParametroId ,
+                           out string aP1_ParametroValor )
+      {
+         this.AV8ParametroId = aP0_ParametroId;
+         this.AV9ParametroValor = "" ;
+         initialize();
+         executePrivate();
+         aP1_ParametroValor=this.AV9ParametroValor;
+      }
+
+      void executePrivate( )
+      {
+         /* Using cursor P000B2 */
+         pr_default.execute(0, new Object[] {AV8ParametroId});
+         while ( (pr_default.getStatus(0) != 101) )
+         {
+            A30ParametroId = P000B2_A30ParametroId[0];
+            A31ParametroValor = P000B2_A31ParametroValor[0];
+            AV9ParametroValor = A31ParametroValor;
+            /* Exiting from a For First loop. */
+            break;
+         }
+         pr_default.close(0);
+         cleanup();
+      }
+
+      public void cleanup( )
+      {
+         exitApplication();
+      }
+
+      public override void initialize( )
+      {
+         P000B2_A30ParametroId = new string[] {""} ;
+         P000B2_A31ParametroValor = new string[] {""} ;
+         A31ParametroValor = "";
+         pr_default = new DataStoreProvider(context, new prcgetparm__default(),
+            new Object[][] {
+                new Object[] {
+               P000B2_A30ParametroId, P000B2_A31ParametroValor
+               }
+            }
+         );
+         /* GeneXus formulas. */
+         context.Gx_err = 0;
+      }
+
+      private string AV8ParametroId ;
+      private string A30ParametroId ;
+      private string AV9ParametroValor ;
+      private string A31ParametroValor ;
+      private IDataStoreProvider pr_default ;
+      private string[] P000B2_A30ParametroId ;
+      private string[] P000B2_A31ParametroValor ;
+   }
+
+   public class prcgetparm__default : DataStoreHelperBase, IDataStoreHelper
+   {
+      public ICursor[] getCursors( )
+      {
+         cursorDefinitions();
+         return new Cursor[] {
+          new ForEachCursor(def[0])
+       }
+       ;
+      }
+
+      private static CursorDef[] def;
+      private void cursorDefinitions( )
+      {
+         if ( def == null )
+         {
+            Object[] prmP000B2 ;
+            prmP000B2 = new Object[] {
+            new Object[] {"@AV8ParametroId",SqlDbType.VarChar,40,0}
+            } ;
+            def= new CursorDef[] {
+                new CursorDef("P000B2", "SELECT [ParametroId], [ParametroValor] FROM [Parametro] WITH (NOLOCK) WHERE [ParametroId] = @AV8ParametroId ORDER BY [ParametroId] ",false, GxErrorMask.GX_NOMASK | GxErrorMask.GX_MASKLOOPLOCK, false, this,prmP000B2,1, 0 ,false,true )
+            };
+         }
+      }
+
+      public void getResults( int cursor ,
+                              IFieldGetter rslt ,
+                              Object[] buf )
+      {
+         switch ( cursor )
+         {
+               case 0 :
+                  ((string[]) buf[0])[0] = rslt.getVarchar(1) ;
+                  ((string[]) buf[1])[0] = rslt.getVarchar(2) ;
+                  return;
+         }
+      }
+
+      public void setParameters( int cursor ,
+                                 IFieldSetter stmt ,
+                                 Object[] parms )
+      {
+         switch ( cursor )
+         {
+               case 0 :
+                  stmt.SetParameter(1, (string)parms[0]);
+                  return;
+         }
+      }
+
+   }
+
+}
