@@ -30,6 +30,17 @@ namespace GeneXus.Programs {
          context.SetDefaultTheme("GeneXusXEv2");
       }
 
+      public static int Main( string[] args )
+      {
+         prcenviarsobre objprcenviarsobre = new prcenviarsobre();
+         objprcenviarsobre.execute(long.Parse(args[0]), long.Parse(args[1]));
+         foreach ( string sMessage in objprcenviarsobre.GX_msglist )
+         {
+            Console.WriteLine(sMessage);
+         }
+         return 0;
+      }
+
       public void release( )
       {
       }
