@@ -28,7 +28,6 @@ namespace GeneXus.Programs {
          pr_default.execute(0, new Object[] {AV8EmpresaID});
          while ( (pr_default.getStatus(0) != 101) )
          {
-            A1EmpresaId = P000A2_A1EmpresaId[0];
             A6EmpresaCertName = P000A2_A6EmpresaCertName[0];
             AV9CertName = A6EmpresaCertName;
             /* Exiting from a For First loop. */
@@ -45,13 +44,12 @@ namespace GeneXus.Programs {
 
       public override void initialize( )
       {
-         P000A2_A1EmpresaId = new long[1] ;
          P000A2_A6EmpresaCertName = new string[] {""} ;
          A6EmpresaCertName = "";
          pr_default = new DataStoreProvider(context, new prcgetcertname__default(),
             new Object[][] {
                 new Object[] {
-               P000A2_A1EmpresaId, P000A2_A6EmpresaCertName
+               P000A2_A6EmpresaCertName
                }
             }
          );
@@ -60,11 +58,9 @@ namespace GeneXus.Programs {
       }
 
       private long AV8EmpresaID ;
-      private long A1EmpresaId ;
       private string AV9CertName ;
       private string A6EmpresaCertName ;
       private IDataStoreProvider pr_default ;
-      private long[] P000A2_A1EmpresaId ;
       private string[] P000A2_A6EmpresaCertName ;
    }
 
@@ -89,7 +85,7 @@ namespace GeneXus.Programs {
             new Object[] {"@AV8EmpresaID",SqlDbType.Decimal,18,0}
             } ;
             def= new CursorDef[] {
-                new CursorDef("P000A2", "SELECT [EmpresaId], [EmpresaCertName] FROM [Empresa] WITH (NOLOCK) WHERE [EmpresaId] = @AV8EmpresaID ORDER BY [EmpresaId] ",false, GxErrorMask.GX_NOMASK | GxErrorMask.GX_MASKLOOPLOCK, false, this,prmP000A2,1, 0 ,false,true )
+                new CursorDef("P000A2", "SELECT [EmpresaCertName] FROM [Empresa] WITH (NOLOCK) WHERE [EmpresaId] = @AV8EmpresaID ORDER BY [EmpresaId] ",false, GxErrorMask.GX_NOMASK | GxErrorMask.GX_MASKLOOPLOCK, false, this,prmP000A2,1, 0 ,false,true )
             };
          }
       }
@@ -101,8 +97,7 @@ namespace GeneXus.Programs {
          switch ( cursor )
          {
                case 0 :
-                  ((long[]) buf[0])[0] = rslt.getLong(1) ;
-                  ((string[]) buf[1])[0] = rslt.getVarchar(2) ;
+                  ((string[]) buf[0])[0] = rslt.getVarchar(1) ;
                   return;
          }
       }

@@ -28,7 +28,6 @@ namespace GeneXus.Programs {
          pr_default.execute(0, new Object[] {AV8ParametroId});
          while ( (pr_default.getStatus(0) != 101) )
          {
-            A30ParametroId = P000B2_A30ParametroId[0];
             A31ParametroValor = P000B2_A31ParametroValor[0];
             AV9ParametroValor = A31ParametroValor;
             /* Exiting from a For First loop. */
@@ -45,13 +44,12 @@ namespace GeneXus.Programs {
 
       public override void initialize( )
       {
-         P000B2_A30ParametroId = new string[] {""} ;
          P000B2_A31ParametroValor = new string[] {""} ;
          A31ParametroValor = "";
          pr_default = new DataStoreProvider(context, new prcgetparm__default(),
             new Object[][] {
                 new Object[] {
-               P000B2_A30ParametroId, P000B2_A31ParametroValor
+               P000B2_A31ParametroValor
                }
             }
          );
@@ -60,11 +58,9 @@ namespace GeneXus.Programs {
       }
 
       private string AV8ParametroId ;
-      private string A30ParametroId ;
       private string AV9ParametroValor ;
       private string A31ParametroValor ;
       private IDataStoreProvider pr_default ;
-      private string[] P000B2_A30ParametroId ;
       private string[] P000B2_A31ParametroValor ;
    }
 
@@ -89,7 +85,7 @@ namespace GeneXus.Programs {
             new Object[] {"@AV8ParametroId",SqlDbType.VarChar,40,0}
             } ;
             def= new CursorDef[] {
-                new CursorDef("P000B2", "SELECT [ParametroId], [ParametroValor] FROM [Parametro] WITH (NOLOCK) WHERE [ParametroId] = @AV8ParametroId ORDER BY [ParametroId] ",false, GxErrorMask.GX_NOMASK | GxErrorMask.GX_MASKLOOPLOCK, false, this,prmP000B2,1, 0 ,false,true )
+                new CursorDef("P000B2", "SELECT [ParametroValor] FROM [Parametro] WITH (NOLOCK) WHERE [ParametroId] = @AV8ParametroId ORDER BY [ParametroId] ",false, GxErrorMask.GX_NOMASK | GxErrorMask.GX_MASKLOOPLOCK, false, this,prmP000B2,1, 0 ,false,true )
             };
          }
       }
@@ -102,7 +98,6 @@ namespace GeneXus.Programs {
          {
                case 0 :
                   ((string[]) buf[0])[0] = rslt.getVarchar(1) ;
-                  ((string[]) buf[1])[0] = rslt.getVarchar(2) ;
                   return;
          }
       }

@@ -26,7 +26,6 @@ namespace GeneXus.Programs {
          gxTpr_Detalle.gxTpr_Estado = (string)oDetalle?.Element(ns + "Estado") ?? "";
          gxTpr_Detalle.gxTpr_Paramconsulta.gxTpr_Token = (string)oParamConsulta?.Element(ns + "Token") ?? "";
          gxTpr_Detalle.gxTpr_Paramconsulta.gxTpr_Fechahora = (string)oParamConsulta?.Element(ns + "Fechahora") ?? "";
-         gxTpr_Detalle.gxTpr_Motivosrechazo.Clear();
          foreach ( XElement oMotivo in oReader.Elements(ns + "Detalle").Elements(ns + "MotivosRechazo") )
          {
             SdtACKMotivosRechazoCF AV1Item = new SdtACKMotivosRechazoCF(context);

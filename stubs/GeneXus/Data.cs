@@ -61,7 +61,6 @@ namespace GeneXus.Data.NTier.ADO
 
 namespace GeneXus.Data.NTier
 {
-   [Flags]
    public enum GxErrorMask { GX_NOMASK = 0, GX_MASKLOOPLOCK = 1 }
 
    public static class DataStoreUtil
