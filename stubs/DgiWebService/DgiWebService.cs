@@ -6,7 +6,6 @@
 //   S05  Caratula/CantCFE differs from the number of CFE
 // Run: mono DgiWebService.exe http://127.0.0.1:PORT/
 using System;
-using System.IO;
 using System.Linq;
 using System.Net;
 using System.Threading;
