@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Net;
+using System.Net.Security;
 using System.Security.Cryptography.X509Certificates;
 using System.Xml.Linq;
 using GeneXus.Application;
@@ -40,7 +41,7 @@ namespace GeneXus.Programs {
          {
             AV14Metodo = "EFACRECEPCIONSOBRE";
          }
-         /* SOAP 1.1 call of WS_eFactura, with the company certificate; DGI's certificate must carry CN = CNCertName. */
+         /* SOAP 1.1 call of WS_eFactura, with the company certificate; DGI's certificate must be trusted and carry CN = CNCertName. */
          try
          {
             XNamespace soap = "http://schemas.xmlsoap.org/soap/envelope/", dgi = "http://dgi.gub.uy";
@@ -52,7 +53,7 @@ namespace GeneXus.Programs {
             oStore.Open(OpenFlags.ReadOnly);
             oRequest.ClientCertificates.AddRange(oStore.Certificates.Find(X509FindType.FindBySubjectName, AV10CertName, false));
             oStore.Close();
-            oRequest.ServerCertificateValidationCallback = (sender, certificate, chain, errors) => new X509Certificate2(certificate).GetNameInfo(X509NameType.SimpleName, false) == AV11CNCertName;
+            oRequest.ServerCertificateValidationCallback = (sender, certificate, chain, errors) => (errors & ~SslPolicyErrors.RemoteCertificateNameMismatch) == SslPolicyErrors.None && new X509Certificate2(certificate).GetNameInfo(X509NameType.SimpleName, false) == AV11CNCertName;
             using ( Stream oStream = oRequest.GetRequestStream() )
             {
                new XElement(soap + "Envelope", new XElement(soap + "Body", new XElement(dgi + ("WS_eFactura." + AV14Metodo), new XElement(dgi + "Datain", new XElement(dgi + "xmlData", AV9Datain.gxTpr_Xmldata))))).Save(oStream);

@@ -1,8 +1,12 @@
 using System;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Net;
+using System.Net.Security;
 using System.Net.Sockets;
+using System.Security.Cryptography.X509Certificates;
+using System.Threading.Tasks;
 using System.Xml.Linq;
 using GeneXus.Programs;
 using Mono.Data.Sqlite;
@@ -84,6 +88,21 @@ public class PrcEnviarSobreTests
       Assert.Equal("0|,,", Sql("SELECT SobreEnviado||'|'||SobreEstado||(SELECT group_concat(CFESobreEstado) FROM CFE) FROM Sobre"));
       Assert.StartsWith(Sql("SELECT SobreRespuestaDGI||'-System.Xml.XmlException' FROM Sobre"), Sql("SELECT SobreErrorWS FROM Sobre"));
       Assert.Contains("refused", Sql("SELECT SobreRespuestaDGI FROM Sobre"));
+   }
+
+   [Fact]
+   public void SelfSignedDgiCertificateIsRefused()
+   {
+      Sobre(10, "214844360018", 2, 2, 0);
+      TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
+      listener.Start();
+      Sql("UPDATE Parametro SET ParametroValor = 'https://127.0.0.1:" + ((IPEndPoint)listener.LocalEndpoint).Port + "/' WHERE ParametroId = 'DGIURL'");
+      Process.Start("makecert", "-r -n CN=DGI -p12 " + db + ".p12 dgi " + db + ".cer").WaitForExit();
+      X509Certificate2 dgi = new X509Certificate2(db + ".p12", "dgi");
+      Task handshake = Task.Run(() => { using ( SslStream tls = new SslStream(listener.AcceptTcpClient().GetStream()) ) tls.AuthenticateAsServer(dgi); });
+      new prcenviarsobre().execute(1, 10);
+      Assert.ThrowsAny<Exception>(() => handshake.Wait());
+      Assert.Equal("0", Sql("SELECT SobreEnviado||'' FROM Sobre"));
    }
 
    [Fact]
