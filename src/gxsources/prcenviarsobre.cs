@@ -187,7 +187,7 @@ namespace GeneXus.Programs {
                if ( (pr_default.getStatus(3) == 1) )
                {
                   context.Gx_err = 1;
-                  Gx_emsg = (string)(context.GetMessage( "GXM_noupdate", ""));
+                  Gx_emsg = context.GetMessage( "GXM_noupdate", "");
                }
                else
                {
@@ -195,7 +195,7 @@ namespace GeneXus.Programs {
                   Gx_emsg = "";
                }
             }
-            AV23GXV1 = (int)(AV23GXV1+1);
+            AV23GXV1 = AV23GXV1+1;
          }
       }
 
@@ -232,7 +232,7 @@ namespace GeneXus.Programs {
          A204SobreRespuestaDGI = "";
          A210SobreEstado = "";
          A198SobreConsultaParm = "";
-         A199SobreConsultaFechaHora = (DateTime)(DateTime.MinValue);
+         A199SobreConsultaFechaHora = DateTime.MinValue;
          AV15WS_eFacturaData = new SdtWS_eFacturaData(context);
          AV14CertName = "";
          AV17CNCertName = "";
@@ -241,7 +241,7 @@ namespace GeneXus.Programs {
          GXt_SdtWS_eFacturaData2 = new SdtWS_eFacturaData(context);
          AV13ACKSobre = new SdtACKSobre(context);
          AV19SobreErrorWS = "";
-         GXt_dtime3 = (DateTime)(DateTime.MinValue);
+         GXt_dtime3 = DateTime.MinValue;
          AV12ACKMotivosRechazoCF = new SdtACKMotivosRechazoCF(context);
          P00094_A205SobreMotivo = new string[] {""} ;
          P00094_A157SobreId = new long[1] ;
