@@ -34,9 +34,7 @@ namespace GeneXus.Programs {
 
       void executePrivate( )
       {
-         GXt_char1 = AV13DGIURL;
-         new prcgetparm(context ).execute(  "DGIURL", out  GXt_char1) ;
-         AV13DGIURL = GXt_char1;
+         new prcgetparm(context ).execute(  "DGIURL", out  AV13DGIURL) ;
          if ( AV8Tipo == 1 )
          {
             AV14Metodo = "EFACRECEPCIONSOBRE";
@@ -79,7 +77,6 @@ namespace GeneXus.Programs {
       {
          AV13DGIURL = "";
          AV14Metodo = "";
-         GXt_char1 = "";
          /* GeneXus formulas. */
          context.Gx_err = 0;
       }
@@ -89,7 +86,6 @@ namespace GeneXus.Programs {
       private string AV11CNCertName ;
       private string AV13DGIURL ;
       private string AV14Metodo ;
-      private string GXt_char1 ;
       private SdtWS_eFacturaData AV9Datain ;
       private SdtWS_eFacturaData AV12Dataout ;
    }

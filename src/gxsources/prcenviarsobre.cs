@@ -96,17 +96,11 @@ namespace GeneXus.Programs {
             A198SobreConsultaParm = P00092_A198SobreConsultaParm[0];
             A199SobreConsultaFechaHora = P00092_A199SobreConsultaFechaHora[0];
             AV15WS_eFacturaData.gxTpr_Xmldata = A195SobreXMLGenerado;
-            GXt_char1 = AV14CertName;
-            new prcgetcertname(context ).execute(  AV9EmpresaID, out  GXt_char1) ;
-            AV14CertName = GXt_char1;
-            GXt_char1 = AV17CNCertName;
-            new prcgetparm(context ).execute(  "CNCertName", out  GXt_char1) ;
-            AV17CNCertName = GXt_char1;
+            new prcgetcertname(context ).execute(  AV9EmpresaID, out  AV14CertName) ;
+            new prcgetparm(context ).execute(  "CNCertName", out  AV17CNCertName) ;
             GX_msglist.addItem(AV14CertName);
             GX_msglist.addItem(AV17CNCertName);
-            GXt_SdtWS_eFacturaData2 = AV16WS_eFacturaDataResult;
-            new calldgiwebservice(context ).execute(  1,  AV15WS_eFacturaData,  AV14CertName,  AV17CNCertName, out  GXt_SdtWS_eFacturaData2) ;
-            AV16WS_eFacturaDataResult = GXt_SdtWS_eFacturaData2;
+            new calldgiwebservice(context ).execute(  1,  AV15WS_eFacturaData,  AV14CertName,  AV17CNCertName, out  AV16WS_eFacturaDataResult) ;
             A229SobreErrorWS = "";
             try
             {
@@ -125,9 +119,7 @@ namespace GeneXus.Programs {
                A210SobreEstado = "AS";
                A197SobreIdReceptor = AV13ACKSobre.gxTpr_Caratula.gxTpr_Idreceptor;
                A198SobreConsultaParm = AV13ACKSobre.gxTpr_Detalle.gxTpr_Paramconsulta.gxTpr_Token;
-               GXt_dtime3 = A199SobreConsultaFechaHora;
-               new prcstringdgiafecha(context ).execute(  AV13ACKSobre.gxTpr_Detalle.gxTpr_Paramconsulta.gxTpr_Fechahora, out  GXt_dtime3) ;
-               A199SobreConsultaFechaHora = GXt_dtime3;
+               new prcstringdgiafecha(context ).execute(  AV13ACKSobre.gxTpr_Detalle.gxTpr_Paramconsulta.gxTpr_Fechahora, out  A199SobreConsultaFechaHora) ;
             }
             if ( StringUtil.StrCmp(AV13ACKSobre.gxTpr_Detalle.gxTpr_Estado, "BS") == 0 )
             {
@@ -236,12 +228,9 @@ namespace GeneXus.Programs {
          AV15WS_eFacturaData = new SdtWS_eFacturaData(context);
          AV14CertName = "";
          AV17CNCertName = "";
-         GXt_char1 = "";
          AV16WS_eFacturaDataResult = new SdtWS_eFacturaData(context);
-         GXt_SdtWS_eFacturaData2 = new SdtWS_eFacturaData(context);
          AV13ACKSobre = new SdtACKSobre(context);
          AV19SobreErrorWS = "";
-         GXt_dtime3 = DateTime.MinValue;
          AV12ACKMotivosRechazoCF = new SdtACKMotivosRechazoCF(context);
          P00094_A205SobreMotivo = new string[] {""} ;
          P00094_A157SobreId = new long[1] ;
@@ -277,10 +266,8 @@ namespace GeneXus.Programs {
       private long A197SobreIdReceptor ;
       private string scmdbuf ;
       private string A210SobreEstado ;
-      private string GXt_char1 ;
       private string Gx_emsg ;
       private DateTime A199SobreConsultaFechaHora ;
-      private DateTime GXt_dtime3 ;
       private bool A202SobreEnviado ;
       private bool returnInSub ;
       private string A195SobreXMLGenerado ;
@@ -311,7 +298,6 @@ namespace GeneXus.Programs {
       private SdtACKSobre AV13ACKSobre ;
       private SdtWS_eFacturaData AV15WS_eFacturaData ;
       private SdtWS_eFacturaData AV16WS_eFacturaDataResult ;
-      private SdtWS_eFacturaData GXt_SdtWS_eFacturaData2 ;
    }
 
    public class prcenviarsobre__default : DataStoreHelperBase, IDataStoreHelper
