@@ -208,7 +208,6 @@ namespace GeneXus.Programs {
 
       public override void initialize( )
       {
-         scmdbuf = "";
          P00092_A202SobreEnviado = new bool[] {false} ;
          P00092_A157SobreId = new long[1] ;
          P00092_A1EmpresaId = new long[1] ;
@@ -258,13 +257,11 @@ namespace GeneXus.Programs {
 
       private short AV24GXLvl52 ;
       private int AV23GXV1 ;
-      private int GX_INS33 ;
       private long AV9EmpresaID ;
       private long AV11SobreId ;
       private long A157SobreId ;
       private long A1EmpresaId ;
       private long A197SobreIdReceptor ;
-      private string scmdbuf ;
       private string A210SobreEstado ;
       private string Gx_emsg ;
       private DateTime A199SobreConsultaFechaHora ;
