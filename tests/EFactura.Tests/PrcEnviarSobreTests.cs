@@ -12,7 +12,7 @@ using GeneXus.Programs;
 using Mono.Data.Sqlite;
 using Xunit;
 
-// Job 1 against the DGI stand-in on loopback, each test on a database of its own.
+// prcenviarsobre against the DGI stand-in on loopback, each test on a database of its own.
 public class PrcEnviarSobreTests
 {
    static readonly string dgiUrl = "http://127.0.0.1:" + FreePort() + "/";
